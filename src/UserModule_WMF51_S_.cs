@@ -214,8 +214,8 @@ public void __SPLS_TMPVAR__WAITLABEL_0___CallbackFn( object stateInfo )
 }
 
 /// <summary>
-/// This is the mode 03 follow-up. It sends the raw 5 to 8 value, not a window number, for example
-/// "AUDIO FR 6\r".
+/// This is the mode 03 follow-up. It sends the window number, the 5 to 8 value less 4, for example
+/// 6 sends "AUDIO FR 2\r".
 /// </summary>
 public void __SPLS_TMPVAR__WAITLABEL_1___CallbackFn( object stateInfo )
 {
@@ -227,7 +227,7 @@ public void __SPLS_TMPVAR__WAITLABEL_1___CallbackFn( object stateInfo )
         
         
         __context__.SourceCodeLine = 220;
-        MakeString ( TO_DEVICE__DOLLAR__ , "AUDIO FR {0}\r", Functions.ItoA( (int)( AUDIO_SOURCE  .UshortValue ) ) ) ; 
+        MakeString ( TO_DEVICE__DOLLAR__ , "AUDIO FR {0}\r", Functions.ItoA( (int)( (AUDIO_SOURCE  .UshortValue - 4) ) ) ) ; 
         
         
         } 

@@ -60,6 +60,7 @@ public class ModuleTests
 
     [Theory]
     [InlineData(3, "AUDIO MODE 02\r", "AUDIO FR 3\r")]
+    [InlineData(6, "AUDIO MODE 03\r", "AUDIO FR 2\r")]
     public void AudioSourceSendsTheModeThenTheSourceAfterAWait(ushort source, string mode, string from)
     {
         Set(AudioSource, 9);
