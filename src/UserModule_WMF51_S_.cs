@@ -355,7 +355,7 @@ private object FROM_DEVICE__DOLLAR___OnChange_4 (object __EventInfo__)
         
         // Holds the window number parsed from a routing reply and is used as the index into
         // WINDOW_INPUT_FB.
-        ushort CHANGE_FREQ = 0;
+        ushort WINDOW_NUMBER = 0;
         
         
         __context__.SourceCodeLine = 253;
@@ -489,11 +489,11 @@ private object FROM_DEVICE__DOLLAR___OnChange_4 (object __EventInfo__)
                                             __context__.SourceCodeLine = 313;
                                             // Example: "Output 00 Multiview Window 2 From Input 4"
                                             // gives window 2, so WINDOW_INPUT_FB[2] is set to 4.
-                                            CHANGE_FREQ = (ushort) ( Functions.Atoi( __SPLS_TMPSTR2__ ) ) ; 
+                                            WINDOW_NUMBER = (ushort) ( Functions.Atoi( __SPLS_TMPSTR2__ ) ) ; 
                                             __context__.SourceCodeLine = 314;
                                             __SPLS_TMPSTR1__  .UpdateValue ( Functions.Remove ( "From Input " , __SPLS_TMPSTR2__ )  ) ; 
                                             __context__.SourceCodeLine = 315;
-                                            ((AnalogOutput)WINDOW_INPUT_FB[ (int)(CHANGE_FREQ) ]).Value = (ushort) ( Functions.Atoi( __SPLS_TMPSTR2__ ) ) ; 
+                                            WINDOW_INPUT_FB[ WINDOW_NUMBER ].Value = (ushort) ( Functions.Atoi( __SPLS_TMPSTR2__ ) ) ; 
                                             }
                                         
                                         else 
