@@ -79,13 +79,12 @@ namespace UserModule_WMF51_S_
             try
             {
                 SplusExecutionContext __context__ = SplusThreadStartCode(__args__);
-                ushort param__3 =  (ushort) ( 0 ) ;
                 
                 
                 __context__.SourceCodeLine = 181;
                 // The lower bound can never fail for a ushort. Only the upper limit of 100
                 // actually filters input.
-                if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( (VOL  .UshortValue >= param__3) && (VOL  .UshortValue <= 100) ))  ) ) 
+                if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( (VOL  .UshortValue >= 0) && (VOL  .UshortValue <= 100) ))  ) ) 
                     {
                     __context__.SourceCodeLine = 183;
                     // Example: VOL = 35 sends "VOL 35\r".
@@ -113,14 +112,12 @@ namespace UserModule_WMF51_S_
         try
         {
             SplusExecutionContext __context__ = SplusThreadStartCode(__args__);
-            ushort param__3 =  (ushort) ( 1 ) ;
-            ushort param__5 =  (ushort) ( 1 ) ;
             
             
             __context__.SourceCodeLine = 190;
             // Both the window and the source must be in 1 to 4. If either is out of range, the
             // whole command is skipped.
-            if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( (Functions.BoolToInt ( (OUTPUT_WINDOW  .UshortValue >= param__3) && (OUTPUT_WINDOW  .UshortValue <= 4) ) == 1) && (Functions.BoolToInt ( (WINDOW_INPUT  .UshortValue >= param__5) && (WINDOW_INPUT  .UshortValue <= 4) ) == 1) ))  ) ) 
+            if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( (Functions.BoolToInt ( (OUTPUT_WINDOW  .UshortValue >= 1) && (OUTPUT_WINDOW  .UshortValue <= 4) ) == 1) && (Functions.BoolToInt ( (WINDOW_INPUT  .UshortValue >= 1) && (WINDOW_INPUT  .UshortValue <= 4) ) == 1) ))  ) ) 
                 {
                 __context__.SourceCodeLine = 192;
                 // Example: window 2 with input 3 sends "OUT 00 W 2 FR 3\r".
@@ -147,13 +144,11 @@ private object AUDIO_SOURCE_OnChange_2 (object __EventInfo__)
     try
     {
         SplusExecutionContext __context__ = SplusThreadStartCode(__args__);
-        ushort param__3 =  (ushort) ( 1 ) ;
-        ushort param__5 =  (ushort) ( 5 ) ;
         
         
         __context__.SourceCodeLine = 206;
-        // Only the range 1 to 4 is tested here. param__5 is used by the second branch.
-        if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( (Functions.BoolToInt ( (AUDIO_SOURCE  .UshortValue >= param__3) && (AUDIO_SOURCE  .UshortValue <= 4) ) == 1) ))  ) ) 
+        // Only the range 1 to 4 is tested here.
+        if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( (Functions.BoolToInt ( (AUDIO_SOURCE  .UshortValue >= 1) && (AUDIO_SOURCE  .UshortValue <= 4) ) == 1) ))  ) ) 
             {
             __context__.SourceCodeLine = 208;
             MakeString ( TO_DEVICE__DOLLAR__ , "AUDIO MODE 02\r" ) ; 
@@ -167,7 +162,7 @@ private object AUDIO_SOURCE_OnChange_2 (object __EventInfo__)
             {
             __context__.SourceCodeLine = 215;
             // Zero and values above 8 fall through both branches, so no command is sent.
-            if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( (Functions.BoolToInt ( (AUDIO_SOURCE  .UshortValue >= param__5) && (AUDIO_SOURCE  .UshortValue <= 8) ) == 1) ))  ) ) 
+            if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( (Functions.BoolToInt ( (AUDIO_SOURCE  .UshortValue >= 5) && (AUDIO_SOURCE  .UshortValue <= 8) ) == 1) ))  ) ) 
                 {
                 __context__.SourceCodeLine = 217;
                 MakeString ( TO_DEVICE__DOLLAR__ , "AUDIO MODE 03\r" ) ; 
@@ -249,11 +244,10 @@ private object STANDBY_DELAY_OnChange_3 (object __EventInfo__)
     try
     {
         SplusExecutionContext __context__ = SplusThreadStartCode(__args__);
-        ushort param__3 =  (ushort) ( 1 ) ;
         
         
         __context__.SourceCodeLine = 227;
-        if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( (STANDBY_DELAY  .UshortValue >= param__3) && (STANDBY_DELAY  .UshortValue <= 30) ))  ) ) 
+        if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( (STANDBY_DELAY  .UshortValue >= 1) && (STANDBY_DELAY  .UshortValue <= 30) ))  ) ) 
             {
             __context__.SourceCodeLine = 229;
             MakeString ( TO_DEVICE__DOLLAR__ , "STBYON\r" ) ; 
