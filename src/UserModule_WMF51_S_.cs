@@ -88,7 +88,7 @@ namespace UserModule_WMF51_S_
                     {
                     __context__.SourceCodeLine = 183;
                     // Example: VOL = 35 sends "VOL 35\r".
-                    MakeString ( TO_DEVICE__DOLLAR__ , "VOL {0}\r", Functions.ItoA( (int)( VOL  .UshortValue ) ) ) ; 
+                    MakeString ( TO_DEVICE__DOLLAR__ , "VOL {0}\r", Functions.ItoA( VOL  .UshortValue ) ) ; 
                     } 
                 
                 
@@ -121,7 +121,7 @@ namespace UserModule_WMF51_S_
                 {
                 __context__.SourceCodeLine = 192;
                 // Example: window 2 with input 3 sends "OUT 00 W 2 FR 3\r".
-                MakeString ( TO_DEVICE__DOLLAR__ , "OUT 00 W {0} FR {1}\r", Functions.ItoA( (int)( OUTPUT_WINDOW  .UshortValue ) ) , Functions.ItoA( (int)( WINDOW_INPUT  .UshortValue ) ) ) ; 
+                MakeString ( TO_DEVICE__DOLLAR__ , "OUT 00 W {0} FR {1}\r", Functions.ItoA( OUTPUT_WINDOW  .UshortValue ) , Functions.ItoA( WINDOW_INPUT  .UshortValue ) ) ; 
                 } 
             
             
@@ -198,7 +198,7 @@ public void __SPLS_TMPVAR__WAITLABEL_0___CallbackFn( object stateInfo )
         
         __context__.SourceCodeLine = 211;
         // Example: AUDIO_SOURCE = 3 sends "AUDIO FR 3\r".
-        MakeString ( TO_DEVICE__DOLLAR__ , "AUDIO FR {0}\r", Functions.ItoA( (int)( AUDIO_SOURCE  .UshortValue ) ) ) ; 
+        MakeString ( TO_DEVICE__DOLLAR__ , "AUDIO FR {0}\r", Functions.ItoA( AUDIO_SOURCE  .UshortValue ) ) ; 
         
         
         } 
@@ -222,7 +222,7 @@ public void __SPLS_TMPVAR__WAITLABEL_1___CallbackFn( object stateInfo )
         
         
         __context__.SourceCodeLine = 220;
-        MakeString ( TO_DEVICE__DOLLAR__ , "AUDIO FR {0}\r", Functions.ItoA( (int)( (AUDIO_SOURCE  .UshortValue - 4) ) ) ) ; 
+        MakeString ( TO_DEVICE__DOLLAR__ , "AUDIO FR {0}\r", Functions.ItoA( AUDIO_SOURCE  .UshortValue - 4 ) ) ; 
         
         
         } 
@@ -293,7 +293,7 @@ public void __SPLS_TMPVAR__WAITLABEL_2___CallbackFn( object stateInfo )
         
         
         __context__.SourceCodeLine = 232;
-        MakeString ( TO_DEVICE__DOLLAR__ , "STBDLY {0}\r", Functions.ItoA( (int)( STANDBY_DELAY  .UshortValue ) ) ) ; 
+        MakeString ( TO_DEVICE__DOLLAR__ , "STBDLY {0}\r", Functions.ItoA( STANDBY_DELAY  .UshortValue ) ) ; 
         
         
         } 
@@ -414,7 +414,7 @@ private object FROM_DEVICE__DOLLAR___OnChange_4 (object __EventInfo__)
                             if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( Functions.TestForTrue( Functions.Find( "STBYOFF" , __SPLS_TMPSTR2__ ) ) || Functions.TestForTrue( Functions.Find( "No Signal Standby To OFF" , __SPLS_TMPSTR2__ ) ) ))  ) ) 
                                 {
                                 __context__.SourceCodeLine = 282;
-                                STANDBY_DELAY_FB . Value = (ushort) ( 0 ) ; 
+                                STANDBY_DELAY_FB . Value = 0 ; 
                                 }
                             
                             else 
@@ -429,7 +429,7 @@ private object FROM_DEVICE__DOLLAR___OnChange_4 (object __EventInfo__)
                                     if ( Functions.TestForTrue  ( ( Functions.Find( "Analogue and HDMI" , __SPLS_TMPSTR2__ ))  ) ) 
                                         {
                                         __context__.SourceCodeLine = 290;
-                                        AUDIO_OUT_MODE_FB . Value = (ushort) ( 1 ) ; 
+                                        AUDIO_OUT_MODE_FB . Value = 1 ; 
                                         }
                                     
                                     else 
@@ -438,7 +438,7 @@ private object FROM_DEVICE__DOLLAR___OnChange_4 (object __EventInfo__)
                                         if ( Functions.TestForTrue  ( ( Functions.Find( "Analogue only" , __SPLS_TMPSTR2__ ))  ) ) 
                                             {
                                             __context__.SourceCodeLine = 294;
-                                            AUDIO_OUT_MODE_FB . Value = (ushort) ( 2 ) ; 
+                                            AUDIO_OUT_MODE_FB . Value = 2 ; 
                                             }
                                         
                                         else 
@@ -447,7 +447,7 @@ private object FROM_DEVICE__DOLLAR___OnChange_4 (object __EventInfo__)
                                             if ( Functions.TestForTrue  ( ( Functions.Find( "HDMI only" , __SPLS_TMPSTR2__ ))  ) ) 
                                                 {
                                                 __context__.SourceCodeLine = 298;
-                                                AUDIO_OUT_MODE_FB . Value = (ushort) ( 3 ) ; 
+                                                AUDIO_OUT_MODE_FB . Value = 3 ; 
                                                 }
                                             
                                             }
@@ -599,7 +599,7 @@ private object FROM_DEVICE_BUF__DOLLAR___OnChange_5 (object __EventInfo__)
             __SPLS_TMPSTR2__  .UpdateValue ( Functions.Remove ( " C" , __SPLS_TMPSTR2__ )  ) ; 
             __context__.SourceCodeLine = 352;
             // Drops the last two characters that remain after the cut through " C".
-            __SPLS_TMPSTR2__  .UpdateValue ( Functions.Left ( __SPLS_TMPSTR2__ ,  (int) ( (Functions.Length( __SPLS_TMPSTR2__ ) - 2) ) )  ) ; 
+            __SPLS_TMPSTR2__  .UpdateValue ( Functions.Left ( __SPLS_TMPSTR2__ , Functions.Length( __SPLS_TMPSTR2__ ) - 2 )  ) ; 
             __context__.SourceCodeLine = 353;
             // Cuts through the last space, so only the text after it is written to DEVICE_NAME.
             __SPLS_TMPSTR1__  .UpdateValue ( Functions.Remove ( Functions.ReverseFind ( " " , __SPLS_TMPSTR2__ ) , __SPLS_TMPSTR2__ )  ) ; 
@@ -621,7 +621,7 @@ private object FROM_DEVICE_BUF__DOLLAR___OnChange_5 (object __EventInfo__)
                 __SPLS_TMPSTR2__  .UpdateValue ( Functions.Remove ( "\r" , FROM_DEVICE_BUF__DOLLAR__ )  ) ; 
                 __context__.SourceCodeLine = 363;
                 // Drops the trailing carriage return before the version is published.
-                FW  .UpdateValue ( Functions.Left ( __SPLS_TMPSTR2__ ,  (int) ( (Functions.Length( __SPLS_TMPSTR2__ ) - 1) ) )  ) ; 
+                FW  .UpdateValue ( Functions.Left ( __SPLS_TMPSTR2__ , Functions.Length( __SPLS_TMPSTR2__ ) - 1 )  ) ; 
                 }
             
             }
